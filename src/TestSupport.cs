@@ -103,6 +103,12 @@ namespace HydraRing.Database.TestUtils
         StrucNotClosingRealCases = 435,
         StrucConstrFailRealCases = 436,
     }
+
+    /// <remarks>configurations for which the configuration database name is determined</remarks>
+    public enum ConfigurationForDbCreation
+    {
+        Plain,
+    }
     #endregion
 
     /// <summary>

@@ -1,0 +1,4 @@
+insert into HydraulicModels (CalculationSchemeId) values (1);
+insert into Sections (SectionId, XCoordinate, YCoordinate) values (124, 0.5, 0.5);
+insert into DesignTables (SectionId, MechanismId, LayerId, AlternativeId, Beta) values (124, 1, 1, 1, 1.5);
+insert into Files (FileName) values ('UnittestProject.txt');
