@@ -66,7 +66,7 @@ namespace HydraRing.Database.TestUtils.Tests
         {
             // A comma culture shows that the design table is written with '.' as decimal separator.
             CultureInfo.CurrentCulture = new CultureInfo("nl-NL");
-            foreach (RegionForDbCreation region in new[] { RegionForDbCreation.UnittestProject, RegionForDbCreation.UnittestProject2017 })
+            foreach (RegionForDbCreation region in Enum.GetValues(typeof(RegionForDbCreation)))
             {
                 int number = (int)region;
                 string[] paths = Create(region, string.Empty, hydraulicDirectory);

@@ -1,0 +1,3 @@
+insert into HydraulicModels (CalculationSchemeId) values (1);
+insert into Sections (SectionId, XCoordinate, YCoordinate) values (15, 0.5, 0.5);
+insert into DesignTables (SectionId, MechanismId, LayerId, AlternativeId, Beta) values (15, 1, 1, 1, 1.5);
