@@ -37,12 +37,13 @@ namespace HydraRing.Database.TestUtils.Tests
             Directory.Delete(root, true);
         }
 
-        private string[] Create(RegionForDbCreation region, string projectDatabase, string hydraulic)
+        private string[] Create(RegionForDbCreation region, string projectDatabase, string hydraulic,
+            string project = null, ConfigurationForDbCreation configuration = ConfigurationForDbCreation.Plain)
         {
             string configDatabase = string.Empty;
             string hlcdDatabase = string.Empty;
-            support.CreateTestDatabase(region, ConfigurationForDbCreation.Plain, ref projectDatabase,
-                ref configDatabase, ref hlcdDatabase, projectDirectory, hydraulic);
+            support.CreateTestDatabase(region, configuration, ref projectDatabase,
+                ref configDatabase, ref hlcdDatabase, project ?? projectDirectory, hydraulic);
             return new[] { projectDatabase, configDatabase, hlcdDatabase };
         }
 
@@ -143,23 +144,16 @@ namespace HydraRing.Database.TestUtils.Tests
         [InlineData("p", "\0\0")]
         public void CreateTestDatabaseThrowsForAMissingDirectory(string project, string hydraulic)
         {
-            string projectDatabase = string.Empty;
-            string configDatabase = string.Empty;
-            string hlcdDatabase = string.Empty;
-            Exception e = Assert.Throws<Exception>(() => support.CreateTestDatabase(RegionForDbCreation.UnittestProject,
-                ConfigurationForDbCreation.Plain, ref projectDatabase, ref configDatabase, ref hlcdDatabase, project, hydraulic));
+            Exception e = Assert.Throws<Exception>(() => Create(RegionForDbCreation.UnittestProject, string.Empty, hydraulic, project));
             Assert.Equal("projectDirectory and hydraulicDirectory are not specified, but are mandatory", e.Message);
         }
 
         [Fact]
         public void UnknownRegionOrConfigurationThrows()
         {
-            string projectDatabase = string.Empty;
-            string configDatabase = string.Empty;
-            string hlcdDatabase = string.Empty;
             Assert.Throws<ApplicationException>(() => Create((RegionForDbCreation)999, string.Empty, hydraulicDirectory));
-            Assert.Throws<ApplicationException>(() => support.CreateTestDatabase(RegionForDbCreation.UnittestProject,
-                (ConfigurationForDbCreation)1, ref projectDatabase, ref configDatabase, ref hlcdDatabase, projectDirectory, hydraulicDirectory));
+            Assert.Throws<ApplicationException>(() => Create(RegionForDbCreation.UnittestProject, string.Empty,
+                hydraulicDirectory, projectDirectory, (ConfigurationForDbCreation)1));
             string own = Path.Combine(root, "own.sqlite");
             support.CreateProjectDatabase(own);
             Assert.Throws<ApplicationException>(() => support.AddDataProjectDatabase((RegionForDbCreation)999, own));
